@@ -157,10 +157,14 @@ public static class ServiceExtensions
 
         // Register the typed HttpClient for TenancyService with factory function to support runtime configuration
         // Order matters:  LoggingDelegatingHandler needs to be added before APIKeyDelegatingHandler
-        services
+        IHttpClientBuilder httpClientBuilder = services
             .AddHttpClient<ITenantConfigurationQueries, TenantConfigurationQueries>(SetupTenancyHttpClient)
             .AddHttpMessageHandler<LoggingDelegatingHandler>()
             .AddHttpMessageHandler<APIKeyDelegatingHandler>();
+        if (primaryHttpMessageHandlerFunc is not null)
+        {
+            httpClientBuilder.ConfigurePrimaryHttpMessageHandler(primaryHttpMessageHandlerFunc);
+        }
     }
 
     /// <summary>
