@@ -48,7 +48,7 @@ public class TenantConfigurationQueries : ITenantConfigurationQueries
             // When the base path already contains the ActiveTenants segment, only the tenant part
             // is appended. With base ".../ActiveTenants/" and code "T1", the request goes to
             // ".../ActiveTenants/T1/DataStoreConfigurations/Names".
-            var formattedPath = isMasterTenantService ? $"{tenantCode}/DataStoreConfigurations/Names" : $"ActiveTenants/{tenantCode}/DataStoreConfigurations/Names";
+            var formattedPath = isMasterTenantService ? $"{Uri.EscapeDataString(tenantCode)}/DataStoreConfigurations/Names" : $"ActiveTenants/{Uri.EscapeDataString(tenantCode)}/DataStoreConfigurations/Names";
             
             string pathURL = $"{formattedPath}?tag={Uri.EscapeDataString(tag)}";
             HttpResponseMessage httpResponseMessage = await _httpClient.GetAsync(pathURL);
