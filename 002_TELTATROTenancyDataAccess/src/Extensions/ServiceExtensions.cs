@@ -224,8 +224,7 @@ public static class ServiceExtensions
             // Use the dynamically resolved tenancy service URL
             c.BaseAddress = opts.TenantConfigurationQueryUrl.EnsureLastSlash().ToAbsoluteUri();
             
-            // 2147483647 is int.MaxValue, the largest value the property accepts.
-            c.MaxResponseContentBufferSize = 2147483647;
+            c.MaxResponseContentBufferSize = int.MaxValue;
         }
     };
 
