@@ -229,21 +229,17 @@ public static class ServiceExtensions
     };
 
     /// <summary>
-    /// The tuple element names differ from the caller's (BaseUrl, AccessKey). Only position
-    /// matters, so the first item is the base URL.
+    /// Sets the client's base address and X-API-KEY header from the caller's (BaseUrl, AccessKey).
     /// </summary>
-    static void SetupTenancyApiClient(IServiceProvider serviceProvider, HttpClient client, Func<IServiceProvider, (string TenancyService, string AccessKey)> tenancyClientConfigValues)
+    static void SetupTenancyApiClient(IServiceProvider serviceProvider, HttpClient client, Func<IServiceProvider, (string BaseUrl, string AccessKey)> tenancyClientConfigValues)
     {
         // Dynamically resolve configuration at runtime using the service provider
-        (string TenancyService, string AccessKey) tenancyClientConfig = tenancyClientConfigValues.Invoke(serviceProvider);
-        string ServiceBaseURL = tenancyClientConfig.TenancyService;
-        string APIKeyVerbiage = tenancyClientConfig.AccessKey;
+        (string BaseUrl, string AccessKey) tenancyClientConfig = tenancyClientConfigValues.Invoke(serviceProvider);
 
         // use appropriate API BaseUrl retrieved from configuration
-        var baseUrlData = ServiceBaseURL.EnsureLastSlash();
-        client.BaseAddress = new Uri(baseUrlData);
+        client.BaseAddress = new Uri(tenancyClientConfig.BaseUrl.EnsureLastSlash());
 
         // Add in the access key to the raw request header as expected from Tenancy Service
-        client.DefaultRequestHeaders.Add("X-API-KEY", APIKeyVerbiage);
+        client.DefaultRequestHeaders.Add("X-API-KEY", tenancyClientConfig.AccessKey);
     }
 }
