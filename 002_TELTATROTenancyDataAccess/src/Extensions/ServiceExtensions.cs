@@ -142,9 +142,9 @@ public static class ServiceExtensions
 
         //make loggingHandler available
         services.AddTransient<LoggingDelegatingHandler>();
-        services.AddTransient<APIKeyDelegatingHandler>(previousSp =>
+        services.AddTransient<APIKeyDelegatingHandler>(serviceProvider =>
         {
-            string? apiKey = previousSp.GetRequiredService<IOptionsSnapshot<TenancyClientConfiguration>>().Get(name: null).TenantConfigurationQueryAccessKey;
+            string? apiKey = serviceProvider.GetRequiredService<IOptionsSnapshot<TenancyClientConfiguration>>().Get(name: null).TenantConfigurationQueryAccessKey;
 
             // The key is read each time the factory builds a new handler chain, not per request. A
             // missing or empty key fails there, on first client use rather than at startup.
