@@ -77,7 +77,7 @@ public class DataAccessTests(TenancyServiceFixture service) : IClassFixture<Tena
         });
 
     [Fact]
-    public async Task D1_TenantQueries_FindTenantsAndParents_AndGiveNullOn404()
+    public async Task TenantQueries_FindTenantsAndParents_AndGiveNullOn404()
     {
         using var provider = UIComponents();
         await AddTenant(provider, "Q-PARENT");
@@ -94,7 +94,7 @@ public class DataAccessTests(TenancyServiceFixture service) : IClassFixture<Tena
     }
 
     [Fact]
-    public async Task D2_TenantCommands_ClearParent_AndDeactivateWithSubtenants()
+    public async Task TenantCommands_ClearParent_AndDeactivateWithSubtenants()
     {
         using var provider = UIComponents();
         await AddTenant(provider, "C-ROOT");
@@ -116,7 +116,7 @@ public class DataAccessTests(TenancyServiceFixture service) : IClassFixture<Tena
     }
 
     [Fact]
-    public async Task D3_DataStores_UpsertFilterByTagAndDelete()
+    public async Task DataStores_UpsertFilterByTagAndDelete()
     {
         using var provider = UIComponents();
         await AddTenant(provider, "DS");
@@ -131,7 +131,7 @@ public class DataAccessTests(TenancyServiceFixture service) : IClassFixture<Tena
     }
 
     [Fact]
-    public async Task D4_EventStores_UpsertFilterByTagAndDelete()
+    public async Task EventStores_UpsertFilterByTagAndDelete()
     {
         using var provider = UIComponents();
         await AddTenant(provider, "ES");
@@ -146,7 +146,7 @@ public class DataAccessTests(TenancyServiceFixture service) : IClassFixture<Tena
     }
 
     [Fact]
-    public async Task D5_TenantManagement_CanManageAndCopiesTenantWithStores()
+    public async Task TenantManagement_CanManageAndCopiesTenantWithStores()
     {
         using var provider = UIComponents();
         await AddTenant(provider, "M-SOURCE");
@@ -161,7 +161,7 @@ public class DataAccessTests(TenancyServiceFixture service) : IClassFixture<Tena
     }
 
     [Fact]
-    public async Task D6_APIKeyOnly_ReadsDataStoreNames_AlsoFromAnActiveTenantsBaseUrl()
+    public async Task APIKeyOnly_ReadsDataStoreNames_AlsoFromAnActiveTenantsBaseUrl()
     {
         using (var setup = UIComponents())
         {
@@ -186,7 +186,7 @@ public class DataAccessTests(TenancyServiceFixture service) : IClassFixture<Tena
     }
 
     [Fact]
-    public void D6_APIKeyOnly_WithoutAKey_FailsWithTheLibrarysMessage()
+    public void APIKeyOnly_WithoutAKey_FailsWithTheLibrarysMessage()
     {
         using var provider = Services(services => services.AddTenancyDataAccessWithAPIKeyOnly(ErrorLogger));
         var error = Assert.ThrowsAny<Exception>(() => provider.GetRequiredService<ITenantConfigurationQueries>());
@@ -194,7 +194,7 @@ public class DataAccessTests(TenancyServiceFixture service) : IClassFixture<Tena
     }
 
     [Fact]
-    public async Task D7_Deferred_UsesTheRuntimeClient_AndThrowsUntilItIsConfigured()
+    public async Task Deferred_UsesTheRuntimeClient_AndThrowsUntilItIsConfigured()
     {
         using (var setup = UIComponents())
         {
@@ -210,7 +210,7 @@ public class DataAccessTests(TenancyServiceFixture service) : IClassFixture<Tena
     }
 
     [Fact]
-    public void D8_ValidateTenancyServiceConfiguration_IsTrueOnlyWithAConfiguredClient()
+    public void ValidateTenancyServiceConfiguration_IsTrueOnlyWithAConfiguredClient()
     {
         using var configured = Deferred(ConfiguredFactory());
         Assert.True(configured.ValidateTenancyServiceConfiguration(ErrorLogger));
