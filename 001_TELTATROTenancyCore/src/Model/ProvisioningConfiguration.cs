@@ -10,7 +10,7 @@ namespace TELTATRO.Tenancy.Core.Model
     {
         /// <summary>
         /// Queue on which the Tenancy Provisioner should listen for command messages 
-        /// (ProvisionNewTenantRequest, TenantSchemaAppliedResult)
+        /// (RequestNewTenantProvisioning, TenantSchemaAppliedResult)
         /// </summary>
         public string InboxQueueName { get; set; } = "tenancy-provisioning-inbox";
 
